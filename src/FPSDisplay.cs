@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+public class FPSDisplay : MonoBehaviour
+{
+	float deltaTime = 0.0f;
+
+	// Update is called once per frame
+	void Update()
+	{
+		deltaTime += (Time.unscaledDeltaTime - deltaTime) * 0.1f;
+	}
+
+	void OnGUI()
+	{
+		int w = Screen.width, h = Screen.height;
+
+		GUIStyle style = new GUIStyle();
+
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
+		style.alignment = TextAnchor.UpperLeft;
+		style.fontSize = h * 2 / 25;
+		style.normal.textColor = new Color (0.0f, 1.0f, 1.0f, 1.0f);
+		float msec = deltaTime * 1000.0f;
+		float fps = 1.0f / deltaTime;
+		string text = String.Format("{0:0.} fps", fps);
+		GUI.Label(rect, text, style);
+	}
+}
