@@ -565,7 +565,7 @@ public class GameManager : MonoBehaviour
 
             // No pause while waiting on a Play Games activity result, since that switch away from
             // the app is expected.
-            if (GameDataManager.instance.gameData.currentGPGSStatus != GPGSStatus.WAITING_FOR_ACTIVITY_RESULT) Pause();
+            if (GameDataManager.instance.gameData.currentGPGSStatus != GPGS_FaliedStatus.WAITING_FOR_ACTIVITY_RESULT) Pause();
         }
     }
 

@@ -1,0 +1,103 @@
+// Stand-in for the advert services: UnityEngine.Advertisements (Unity Ads) and GoogleMobileAds.Api
+// (AdMob). A load succeeds a frame later and raises OnAdLoaded; showing prints which advert the phone
+// shows and raises opening, then closed. Unity Ads is always ready and reports a finished view.
+using System;
+using UnityEngine;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        public static bool IsReady(string placementId) => true;
+
+        public static void Show(string placementId) => Show(placementId, null);
+
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            Console.WriteLine("[phone] advert shown: Unity Ads " + placementId);
+            showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+    }
+}
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public enum AdPosition { Top, Bottom }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class BannerView
+    {
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        public void LoadAd(AdRequest request) { }
+    }
+
+    public class InterstitialAd
+    {
+        private readonly string adUnitId;
+        private bool loaded;
+
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+
+        public void LoadAd(AdRequest request) => Engine.Later(() =>
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        });
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("[phone] advert shown: AdMob interstitial " + adUnitId);
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        internal static RewardBasedVideoAd instance;
+        public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
+
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdCompleted, OnAdLeavingApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        public void LoadAd(AdRequest request, string adUnitId) => Engine.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+    }
+}
