@@ -71,7 +71,7 @@ namespace UnityEngine
             prefabs[name] = root;
         }
 
-        private static void Detach(GameObject go)
+        internal static void Detach(GameObject go)
         {
             go.asset = true;
             objects.Remove(go);

@@ -133,6 +133,7 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
+            if (newParent != null && newParent.gameObject.asset && !gameObject.asset) Engine.Detach(gameObject);
             position = world;
         }
 

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Plays the game as the player does: example's scene, example's commands, and what they print.
+/// Each launch starts the app anew on the same saved data, as a phone would.
+/// </summary>
+public sealed class Play : IDisposable
+{
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "ski-tests-" + Guid.NewGuid().ToString("N"));
+    private readonly StringWriter output = new StringWriter();
+    private readonly TextWriter console = Console.Out;
+
+    public Play()
+    {
+        Console.SetOut(output);
+        Launch();
+    }
+
+    public void Launch()
+    {
+        GameManager.currentGameState = GameStates.FIRST_TIME_PLAYING;
+        AnalyticsManager.isInitialized = false;
+        GameScene.Launch(DataPath);
+    }
+
+    /// <summary>Runs the commands and returns what they printed; the game must throw nothing.</summary>
+    public string Do(params string[] commands)
+    {
+        int start = output.GetStringBuilder().Length;
+        foreach (string command in commands) Host.Execute(command);
+        Assert.Empty(Engine.Errors);
+        return output.ToString().Substring(start);
+    }
+
+    /// <summary>Launches, waits for the play button and starts a run past the first tutorial.</summary>
+    public void StartRun()
+    {
+        Do("wait 1.1", "click PlayButton", "wait 0.6");
+        if (Time.timeScale == 0) Do("click TutorialCloseButton");
+    }
+
+    /// <summary>Lays a copy of the prefab dx ahead of the player, as a tile would.</summary>
+    public GameObject Put(string prefab, float dx = 1)
+    {
+        GameObject thing = Object.Instantiate(Prefabs.Get(prefab));
+        thing.transform.position = Object.FindObjectOfType<PlayerController>().transform.position + new Vector3(dx, 0, 0);
+        return thing;
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(DataPath, true);
+    }
+}
