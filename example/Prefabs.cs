@@ -56,7 +56,7 @@ public static class Prefabs
         Register(Thing("IceUnit", "IceUnit", body: true));
         GameObject iceSpike = Register(Obj("IceSpike"));
         Add<Rigidbody2D>(iceSpike).gravityScale = 0;
-        Add<BoxCollider2D>(Obj("Spike", iceSpike.transform, tag: "IceSpike", y: 4)).isTrigger = true;
+        Add<BoxCollider2D>(Obj("IceSpike", iceSpike.transform, tag: "IceSpike", y: 4)).isTrigger = true;
         Register(Thing("Wire", "Wire", false));
 
         foreach (AllTiles key in Enum.GetValues<AllTiles>())

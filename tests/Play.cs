@@ -43,8 +43,8 @@ public sealed class Play : IDisposable
         if (Time.timeScale == 0) Do("click TutorialCloseButton");
     }
 
-    /// <summary>Lays a copy of the prefab dx ahead of the player, as a tile would.</summary>
-    public GameObject Put(string prefab, float dx = 1)
+    /// <summary>Lays a copy of the prefab dx ahead of the player (by default where it stands), as a tile would.</summary>
+    public GameObject Put(string prefab, float dx = 0)
     {
         GameObject thing = Object.Instantiate(Prefabs.Get(prefab));
         thing.transform.position = Object.FindObjectOfType<PlayerController>().transform.position + new Vector3(dx, 0, 0);
