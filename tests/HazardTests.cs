@@ -4,7 +4,6 @@ using Object = UnityEngine.Object;
 
 public class HazardTests
 {
-    private static PlayerController Player => Object.FindObjectOfType<PlayerController>();
     private GameObject hazard;
 
     /// <summary>A new run meets the hazard, after the power-up when one is given; returns the screen a second later.</summary>
@@ -43,32 +42,32 @@ public class HazardTests
         Assert.Equal(10, hazard.GetComponent<Rigidbody2D>().gravityScale);
         game.Put("CaveDisabler");
         game.Do("contact CaveDisabler");
-        Assert.Equal(10, Player.runningSpeed);
+        Assert.Equal(10, Play.Player.runningSpeed);
 
         game.Launch();
         game.StartRun();
         game.Put("TrailDisabler");
         game.Do("contact TrailDisabler");
-        Assert.Equal(0, Player.trailParticle.GetComponent<ParticleSystem>().emission.rateOverTime);
+        Assert.Equal(0, Play.Player.trailParticle.GetComponent<ParticleSystem>().emission.rateOverTime);
         game.Put("Wire");
         game.Do("contact Wire");
-        Assert.Equal(PlayerStates.PLAYER_RUNNING, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_RUNNING, Play.Player.currentPlayerState);
         game.Put("Wire", 3);
         game.Do("press", "wait 0.5", "contact Wire", "wait 0.5");
         Assert.Contains("refused: Wire can't meet Player", game.Do("contact Wire"));
-        Assert.Equal(PlayerStates.PLAYER_JUMPING_ON_AIR, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_JUMPING_ON_AIR, Play.Player.currentPlayerState);
 
         game.Do("release", "wait 1", "contact Ground");
         game.Put("Rock");
         game.Do("tap", "contact Rock");
-        Assert.Equal(PlayerStates.PLAYER_JUMPING_ON_AIR, Player.currentPlayerState);
-        Assert.True(Player._rigidbody.velocity.y > 15);
+        Assert.Equal(PlayerStates.PLAYER_JUMPING_ON_AIR, Play.Player.currentPlayerState);
+        Assert.True(Play.Player._rigidbody.velocity.y > 15);
 
         Assert.Contains("DeathCause: Avoid Pits!", Meet(game, "DeathPit"));
         Vector3 respawn = hazard.transform.GetChild(0).position;
         game.Do("wait 1.5", "click ContinueFreeButton", "wait 0.45");
-        Assert.InRange(Player.transform.position.x, respawn.x - 1.5f, respawn.x + 1.5f);
+        Assert.InRange(Play.Player.transform.position.x, respawn.x - 1.5f, respawn.x + 1.5f);
         game.Do("wait 0.2");
-        Assert.Equal(PlayerStates.PLAYER_RUNNING, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_RUNNING, Play.Player.currentPlayerState);
     }
 }

@@ -14,6 +14,8 @@ public sealed class Play : IDisposable
     private readonly StringWriter output = new StringWriter();
     private readonly TextWriter console = Console.Out;
 
+    public static PlayerController Player => Object.FindObjectOfType<PlayerController>();
+
     public Play()
     {
         Console.SetOut(output);
@@ -30,10 +32,16 @@ public sealed class Play : IDisposable
     /// <summary>Runs the commands and returns what they printed; the game must throw nothing.</summary>
     public string Do(params string[] commands)
     {
-        int start = output.GetStringBuilder().Length;
+        int start = Printed().Length;
         foreach (string command in commands) Host.Execute(command);
         Assert.Empty(Engine.Errors);
-        return output.ToString().Substring(start);
+        return Printed().Substring(start);
+    }
+
+    /// <summary>Analytics prints from its own thread, through Console's synchronized writer.</summary>
+    private string Printed()
+    {
+        lock (Console.Out) return output.ToString();
     }
 
     /// <summary>Launches, waits for the play button and starts a run past the first tutorial.</summary>
@@ -47,7 +55,7 @@ public sealed class Play : IDisposable
     public GameObject Put(string prefab, float dx = 0)
     {
         GameObject thing = Object.Instantiate(Prefabs.Get(prefab));
-        thing.transform.position = Object.FindObjectOfType<PlayerController>().transform.position + new Vector3(dx, 0, 0);
+        thing.transform.position = Player.transform.position + new Vector3(dx, 0, 0);
         return thing;
     }
 

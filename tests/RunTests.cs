@@ -6,7 +6,6 @@ using Object = UnityEngine.Object;
 
 public class RunTests
 {
-    private static PlayerController Player => Object.FindObjectOfType<PlayerController>();
 
     [Fact]
     public void PlayStartsTheRunBehindTheFirstTutorialAndLaysTilesAhead()
@@ -16,17 +15,17 @@ public class RunTests
         string screen = game.Do("show");
         Assert.DoesNotContain("MainMenu", screen);
         Assert.Contains("GameUI", screen);
-        Assert.Equal(PlayerStates.PLAYER_IDLE, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_IDLE, Play.Player.currentPlayerState);
 
         screen = game.Do("wait 0.2", "wait 1", "show");
-        Assert.Equal(PlayerStates.PLAYER_RUNNING, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_RUNNING, Play.Player.currentPlayerState);
         Assert.Contains("TutorialPage1", screen);
         Assert.Contains("time: stopped", screen);
-        Assert.Equal(0, Player.transform.position.x, 1);
+        Assert.Equal(0, Play.Player.transform.position.x, 1);
 
         game.Do("click TutorialCloseButton", "wait 3");
         Assert.Equal(1, Time.timeScale);
-        Assert.True(Player.transform.position.x > 25);
+        Assert.True(Play.Player.transform.position.x > 25);
         string[] tiles = Engine.Objects.Where(o => o.tag == "Ground" && o.name != "Start Ground").Select(o => o.name).ToArray();
         Assert.True(tiles.Length >= 3);
         Assert.All(tiles, name => Assert.Contains(name, Resources.Load<Tiles>("Tiles").allPlatforms.Keys.Select(k => k.ToString()).Append("Ice Start").Append("Ice End")));
@@ -43,17 +42,17 @@ public class RunTests
         using Play game = new Play();
         game.StartRun();
         game.Do("tap");
-        Assert.Equal(PlayerStates.PLAYER_JUMPING_ON_AIR, Player.currentPlayerState);
-        Assert.True(Player.transform.position.y > 0);
+        Assert.Equal(PlayerStates.PLAYER_JUMPING_ON_AIR, Play.Player.currentPlayerState);
+        Assert.True(Play.Player.transform.position.y > 0);
         game.Do("contact Ground");
-        Assert.Equal(PlayerStates.PLAYER_RUNNING, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_RUNNING, Play.Player.currentPlayerState);
 
         game.Do("press", "wait 0.5");
-        Assert.InRange(Player.playerSprites.transform.rotation.eulerAngles.z, 100, 200);
+        Assert.InRange(Play.Player.playerSprites.transform.rotation.eulerAngles.z, 100, 200);
         game.Do("release", "wait 0.2");
-        Assert.True(Player.animator.GetBool("jump"));
+        Assert.True(Play.Player.animator.GetBool("jump"));
         game.Do("contact Ground", "wait 1");
-        Assert.Equal(PlayerStates.PLAYER_IDLE, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_IDLE, Play.Player.currentPlayerState);
         Assert.Contains("DeathCause: Bad Landing!", game.Do("show"));
     }
 
@@ -68,9 +67,9 @@ public class RunTests
         game.Put("Magnet");
         game.Do("contact Magnet");
         GameObject far = game.Put("Coin", 8);
-        float gap = far.transform.position.x - Player.transform.position.x;
+        float gap = far.transform.position.x - Play.Player.transform.position.x;
         game.Do("contact Coin MagnetRange", "wait 0.3");
-        Assert.True(far.transform.position.x - Player.transform.position.x < gap / 2);
+        Assert.True(far.transform.position.x - Play.Player.transform.position.x < gap / 2);
         game.Do("contact Coin");
 
         game.Put("Rock");
@@ -92,11 +91,11 @@ public class RunTests
         Assert.Contains("MagnetBar 5", game.Do("show"));
         GameObject rock = game.Put("Rock");
         game.Do("contact Rock", "wait 2.1");
-        Assert.Equal(PlayerStates.PLAYER_RUNNING, Player.currentPlayerState);
+        Assert.Equal(PlayerStates.PLAYER_RUNNING, Play.Player.currentPlayerState);
         Assert.False(rock);
         game.Do("wait 3.1");
-        Assert.False(Player.magnetRange.activeSelf);
-        Assert.False(Player.hasShield);
+        Assert.False(Play.Player.magnetRange.activeSelf);
+        Assert.False(Play.Player.hasShield);
         Assert.DoesNotContain("ShieldBar", game.Do("show"));
 
         foreach (string item in new[] { "WarmClothes", "SkiHat", "Lemon", "Apple", "Meat" })
@@ -109,7 +108,7 @@ public class RunTests
 
         game.Put("SpeedBoost");
         game.Do("contact SpeedBoost");
-        Assert.Equal(25, Player.runningSpeed);
+        Assert.Equal(25, Play.Player.runningSpeed);
 
         game.Do("wait 21");
         Assert.Contains("DeathCause: Low Body Temperature!", game.Do("show"));
