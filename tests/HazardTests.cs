@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class HazardTests
 {

@@ -27,6 +27,7 @@ public sealed class Play : IDisposable
         GameManager.currentGameState = GameStates.FIRST_TIME_PLAYING;
         AnalyticsManager.isInitialized = false;
         GameScene.Launch(DataPath);
+        System.Threading.SpinWait.SpinUntil(() => AnalyticsManager.isInitialized, 5000);
     }
 
     /// <summary>Runs the commands and returns what they printed; the game must throw nothing.</summary>

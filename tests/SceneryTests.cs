@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class SceneryTests
 {
@@ -9,7 +8,7 @@ public class SceneryTests
     {
         using Play game = new Play();
         game.StartRun();
-        Transform player = Object.FindObjectOfType<PlayerController>().transform;
+        Transform player = Play.Player.transform;
         Transform camera = Camera.main.transform;
         Vector3 distance = camera.position - player.position;
 
