@@ -39,6 +39,7 @@ public class AdsManager : MonoBehaviour
     }
     public void Start()
     {
+        StartCoroutine(InitializeAds());
     }
 
     // Update is called once per frame
@@ -52,6 +53,7 @@ public class AdsManager : MonoBehaviour
 
         // The requests must come before the subscriptions below, because each request assigns a
         // new InterstitialAd and a handler attaches only to the object present at that moment.
+        RequestInterstitial();
         RequestInterstitialText();
         RequestInterstitialVideo();
         RequestInterstitialTextVideo_One_436();

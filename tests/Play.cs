@@ -22,12 +22,15 @@ public sealed class Play : IDisposable
         Launch();
     }
 
-    public void Launch()
+    /// <summary>Starts the app anew and returns what it printed while loading.</summary>
+    public string Launch()
     {
+        int start = Printed().Length;
         GameManager.currentGameState = GameStates.FIRST_TIME_PLAYING;
         AnalyticsManager.isInitialized = false;
         GameScene.Launch(DataPath);
         System.Threading.SpinWait.SpinUntil(() => AnalyticsManager.isInitialized, 5000);
+        return Printed().Substring(start);
     }
 
     /// <summary>Runs the commands and returns what they printed; the game must throw nothing.</summary>
