@@ -106,7 +106,7 @@ public static class GameScene
         GameObject startGround = Obj("Start Ground", tag: "Ground", y: -1);
         Add<BoxCollider2D>(startGround);
         Obj("Surface", startGround.transform);
-        Engine.Touching(player, startGround);
+        Engine.Contact(player, startGround);
 
         // The managers, in the order their own calls need.
         Add<AnalyticsManager>(Obj("AnalyticsManager"));

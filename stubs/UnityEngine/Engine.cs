@@ -154,11 +154,12 @@ namespace UnityEngine
         /// <summary>The player's finger on the game area: down starts a touch, up ends it.</summary>
         public static void Touch(bool down) => Input.Set(down);
 
-        /// <summary>a and b meet now; false when they can't (no collider, not on screen, kept apart).</summary>
-        public static bool Contact(GameObject a, GameObject b) => Physics2D.Meet(a, b);
-
-        /// <summary>a and b meet in the first physics step after the scene loads, as objects that start touching.</summary>
-        public static void Touching(GameObject a, GameObject b) => Physics2D.pending.Add((a, b));
+        /// <summary>a and b meet in the next physics step; false when they can't (no collider, not on screen, kept apart).</summary>
+        public static bool Contact(GameObject a, GameObject b)
+        {
+            Physics2D.pending.Add((a, b));
+            return Physics2D.CanMeet(a, b);
+        }
 
         /// <summary>The contact of a and b ends.</summary>
         public static bool Leave(GameObject a, GameObject b) => Physics2D.Part(a, b);

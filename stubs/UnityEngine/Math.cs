@@ -100,7 +100,7 @@ namespace UnityEngine
         private static float Degrees(double radians)
         {
             float d = (float)(radians * 180 / Math.PI) % 360;
-            return d < 0 ? d + 360 : d;
+            return d < 0 ? d + 360 : d == 0 ? 0 : d;
         }
 
         /// <summary>Interpolates along the shorter way and normalizes the result.</summary>

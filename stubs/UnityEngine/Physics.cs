@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's 2D physics. There are no shapes: the host says which objects meet
-// (Engine.Contact), and the step only moves bodies by their velocity and gravity. A body resting on a
+// (Engine.Contact), the next physics step delivers that contact, and the step moves bodies by their
+// velocity and gravity. A body resting on a
 // collider without a body of its own is held up by it while the contact lasts, and lifts off (the
 // contact ends) when it moves upward.
 using System.Collections.Generic;
@@ -33,7 +34,6 @@ namespace UnityEngine
         internal Collision2D(Collider2D other) { collider = other; }
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
@@ -77,16 +77,22 @@ namespace UnityEngine
             c.a && c.b && c.a.enabled && c.b.enabled && c.a.gameObject.activeInHierarchy && c.b.gameObject.activeInHierarchy
             && !ignored.Contains((c.a, c.b)) && !ignored.Contains((c.b, c.a));
 
-        internal static bool Meet(GameObject x, GameObject y)
+        /// <summary>Whether x and y can meet now: each has an enabled collider, is on screen, and they are not kept apart or touching.</summary>
+        internal static bool CanMeet(GameObject x, GameObject y)
         {
             Contact c = new Contact { a = ColliderOf(x), b = ColliderOf(y) };
-            if (c.a == null || c.b == null || !Holds(c) || contacts.Any(k => k.Joins(x, y))) return false;
+            return c.a != null && c.b != null && Holds(c) && !contacts.Any(k => k.Joins(x, y));
+        }
+
+        private static void Meet(GameObject x, GameObject y)
+        {
+            if (!CanMeet(x, y)) return;
+            Contact c = new Contact { a = ColliderOf(x), b = ColliderOf(y) };
             c.trigger = c.a.isTrigger || c.b.isTrigger;
             contacts.Add(c);
             string message = c.trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
             Engine.SendAll(x, message, c.trigger ? (object)c.b : new Collision2D(c.b));
             Engine.SendAll(y, message, c.trigger ? (object)c.a : new Collision2D(c.a));
-            return true;
         }
 
         internal static bool Part(GameObject x, GameObject y)
