@@ -135,7 +135,7 @@ public static class GameScene
         GameObject canvas = Obj("Canvas");
         GameObject menu = Obj("MainMenu", canvas.transform);
         gm.tapToStart = menu;
-        mm.gameName = Label("Title", menu, "Ski Racer").gameObject;
+        mm.gameName = Label("Title", menu, "Endless Slope").gameObject;
         Button play = Btn("PlayButton", menu, "Play", gm.PlayButton);
         play.enabled = false;
         Add<Animator>(play.gameObject);
