@@ -202,14 +202,19 @@ namespace UnityEngine
         }
 
         /// <summary>Runs game code as the engine does: what it throws is logged and the frame goes on.</summary>
-        public static void Guard(Action action)
+        public static bool Guard(Action action)
         {
-            try { action(); }
+            try
+            {
+                action();
+                return true;
+            }
             catch (Exception e)
             {
                 while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
                 Errors.Add(e);
                 Console.WriteLine(e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
+                return false;
             }
         }
 
@@ -267,7 +272,11 @@ namespace UnityEngine
             {
                 IEnumerator top = co.stack.Peek();
                 bool more = false;
-                Guard(() => more = top.MoveNext());
+                if (!Guard(() => more = top.MoveNext()))
+                {
+                    co.done = true;
+                    return;
+                }
                 if (!more)
                 {
                     co.stack.Pop();
