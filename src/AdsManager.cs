@@ -266,6 +266,16 @@ public class AdsManager : MonoBehaviour
 
     public void ShowInterstitialText()
     {
+        if(interstitialText.IsLoaded())
+        {
+            interstitialText.Show();
+        }
+        else
+        {
+            Debug.Log("Interstitial Text Ads Not Available");
+        }
+
+        RequestInterstitialText();
     }
 
     public void ShowInterstitialVideo()

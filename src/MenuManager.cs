@@ -256,7 +256,7 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     private void EnablePlayButton()
     {
-        playButton.GetComponentInChildren<Button>().enabled = true;
+        playButton.GetComponentInChildren<Button>(true).enabled = true;
     }
 
 

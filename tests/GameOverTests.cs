@@ -119,8 +119,11 @@ public class GameOverTests
         Assert.Contains("time: stopped", screen);
         float x = Play.Player.transform.position.x;
 
-        Assert.Contains("ResumeCountdown: 3", game.Do("click ResumeButton", "show"));
-        Assert.Contains("ResumeCountdown: 2", game.Do("wait 0.6", "show"));
+        string printed = game.Do("click ResumeButton", "wait 0.1");
+        Assert.Contains("[phone] advert shown: AdMob interstitial", printed);
+        Assert.Contains("[analytics] Placement_4_Opened", printed);
+        Assert.Contains("ResumeCountdown: 3", game.Do("show"));
+        Assert.Contains("ResumeCountdown: 2", game.Do("wait 0.5", "show"));
         Assert.Contains("ResumeCountdown: 1", game.Do("wait 0.5", "show"));
         Assert.Equal(x, Play.Player.transform.position.x);
         screen = game.Do("wait 0.5", "show");

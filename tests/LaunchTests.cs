@@ -9,7 +9,7 @@ public class LaunchTests
     {
         using Play game = new Play();
         Assert.Contains("refused: PlayButton is not enabled", game.Do("click PlayButton"));
-        string menu = game.Do("wait 1.1", "show");
+        string menu = game.Do("wait 0.5", "click SettingsButton", "wait 0.6", "click SettingsCloseButton", "show");
         Assert.Contains("PlayButton [Play]\n", menu);
         Assert.Contains("TotalCoins: 0", menu);
         foreach (string file in new[] { "ski-racer-data", "ski-racer-audio-data", "ski-racer-ads-data" })

@@ -102,7 +102,8 @@ public class MenuTests
         using Play game = new Play();
         UnityPurchasing.payments = true;
         string printed = game.Do("wait 1.1", "offline", "click SettingsButton", "click PrivacyButton", "click ConnectButton", "wait 0.1",
-                                 "click LeaderboardButton", "click SettingsButton", "click StoreButton", "click Pack1Button", "wait 0.1", "show");
+                                 "click LeaderboardButton", "click SettingsButton", "click StoreButton", "click Pack1Button", "wait 0.1", "show",
+                                 "click StoreCloseButton");
         Assert.DoesNotContain("[phone]", printed);
         Assert.Contains("TotalCoins: 0", printed);
         Assert.False(GPGSManager.instance.IsAuthenticated());

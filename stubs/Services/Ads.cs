@@ -1,6 +1,7 @@
 // Stand-in for the advert services: UnityEngine.Advertisements (Unity Ads) and GoogleMobileAds.Api
-// (AdMob). A load succeeds a frame later and raises OnAdLoaded; showing prints which advert the phone
-// shows and raises opening, then closed. Unity Ads is always ready and reports a finished view.
+// (AdMob). A load answers a frame later: OnAdLoaded when the phone is online, OnAdFailedToLoad when it
+// is offline; showing prints which advert the phone shows and raises opening, then closed. Unity Ads is
+// ready while the phone is online and reports a finished view.
 using System;
 using UnityEngine;
 
@@ -15,7 +16,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool IsReady(string placementId) => true;
+        public static bool IsReady(string placementId) => Application.internetReachability != NetworkReachability.NotReachable;
 
         public static void Show(string placementId) => Show(placementId, null);
 
@@ -66,6 +67,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) => Engine.Later(() =>
         {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
+                return;
+            }
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         });
@@ -91,6 +97,12 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public void LoadAd(AdRequest request, string adUnitId) => Engine.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+        public void LoadAd(AdRequest request, string adUnitId) => Engine.Later(() =>
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
+            else
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        });
     }
 }
