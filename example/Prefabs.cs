@@ -71,8 +71,8 @@ public static class Prefabs
         icicle.transform.localPosition = new Vector3(-6, 6, 0);
         Add<DropableController>(icicle);
 
-        // Each tile gets a placement marker for each spawnable its data lists: entry i of a list uses
-        // marker i of that type, so a type's markers run up to the last index it appears at.
+        // Each tile gets a placement marker for each spawnable its data lists: the n-th spawnable of
+        // a type uses marker n of that type, and entry i of a list stands at its own spot.
         foreach (Tiles.SpawnableTile tile in Resources.Load<Tiles>("Tiles").allPlatforms.Values)
         {
             PlatformAssets assets = Add<PlatformAssets>(tile.tile);
@@ -88,8 +88,7 @@ public static class Prefabs
         for (int i = 0; i < spawnables.Count; i++)
         {
             List<Transform> markers = (List<Transform>)(placements[spawnables[i]] ??= new List<Transform>());
-            while (markers.Count <= i)
-                markers.Add(Obj(spawnables[i] + " Marker " + markers.Count, tile.transform, x: -10 + 6 * markers.Count, y: height).transform);
+            markers.Add(Obj(spawnables[i] + " Marker " + markers.Count, tile.transform, x: -10 + 6 * i, y: height).transform);
         }
     }
 }

@@ -276,6 +276,11 @@ public class AdsManager : MonoBehaviour
         }
 
         RequestInterstitialText();
+        interstitialText.OnAdClosed += InterstitialTextAdClosed;
+        interstitialText.OnAdOpening += InterstitialAdTextOpened;
+        interstitialText.OnAdFailedToLoad += InterstitialTextAdFaiedToLoad;
+        interstitialText.OnAdLoaded += InterstitialTextAdLoaded;
+        interstitialText.OnAdLeavingApplication += InterstitialTextAdLeaveApplication;
     }
 
     public void ShowInterstitialVideo()
@@ -294,8 +299,14 @@ public class AdsManager : MonoBehaviour
             Debug.Log("Interstitial Video + Text Ads (1) Not Available");
         }
 
-        // Requests a fresh object after each attempt so that the next call has an advert loading.
+        // Requests a fresh object after each attempt so that the next call has an advert loading,
+        // and wires its events as InitializeAds does.
         RequestInterstitialTextVideo_One_436();
+        interstitialVideoText_One.OnAdClosed += InterstitialVideoText_1_436_AdClosed;
+        interstitialVideoText_One.OnAdOpening += InterstitialAdVideoText_1_436_Opened;
+        interstitialVideoText_One.OnAdFailedToLoad += InterstitialVideoText_1_436_AdFaiedToLoad;
+        interstitialVideoText_One.OnAdLoaded += InterstitialVideoText_1_436_AdLoaded;
+        interstitialVideoText_One.OnAdLeavingApplication += InterstitialVideoText_1_436_AdLeaveApplication;
     }
 
     public void ShowInterstitialVideoText_Two_382()
@@ -324,6 +335,7 @@ public class AdsManager : MonoBehaviour
     private void RequestInterstitial()
     {
         string id = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+        interstitial?.Destroy();
         interstitial = new InterstitialAd(id);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -332,6 +344,7 @@ public class AdsManager : MonoBehaviour
     private void RequestInterstitialText()
     {
         string id = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+        interstitialText?.Destroy();
         interstitialText = new InterstitialAd(id);
         AdRequest request = new AdRequest.Builder().Build();
         interstitialText.LoadAd(request);
@@ -348,6 +361,7 @@ public class AdsManager : MonoBehaviour
     private void RequestInterstitialTextVideo_One_436()
     {
         string id = "YOUR_ADMOB_INTERSTITIAL_VIDEO_TEXT_ONE_UNIT_ID";
+        interstitialVideoText_One?.Destroy();
         interstitialVideoText_One = new InterstitialAd(id);
         AdRequest request = new AdRequest.Builder().Build();
         interstitialVideoText_One.LoadAd(request);

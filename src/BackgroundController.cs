@@ -39,7 +39,7 @@ public class BackgroundController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Time.deltaTime == 1f)
+        if(Time.timeScale == 1f)
         {
             // Once the player is spawnDistance past the last layer, a copy is added ahead and the
             // oldest is destroyed, so exactly two layers are tracked.

@@ -13,9 +13,8 @@ public class CameraController : MonoBehaviour {
 		if (m_Target == null)
 		{
 			m_Target = GameObject.FindGameObjectWithTag("Player").transform;
-			targetDistance = m_Target.transform.position - transform.position;
-
 		}
+		targetDistance = m_Target.transform.position - transform.position;
 	}
 
 	// Update is called once per frame

@@ -12,7 +12,7 @@ public enum GameStates { FIRST_TIME_PLAYING, CONTINUE_PLAYING, GAMEOVER_MENU }
 
 public enum DifficultyStates { ONE_ABOVE_ONE_BELOW___A, TWO_ABOVE_TWO_BELOW___B }
 
-/// <summary>The int value is how many slots of a sequence get the highest candidate.</summary>
+/// <summary>The int value is how many slots of a sequence at most get the highest candidate.</summary>
 public enum DifficultyLimitFrequency { NONE = 0, ONE = 1, TWO = 2, THREE = 3, FOUR = 4 }
 
 public enum AllTiles

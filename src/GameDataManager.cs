@@ -118,7 +118,7 @@ public class GameDataManager : MonoBehaviour {
     }
 
     public IEnumerator LoadGameDataLocal () {
-        FileStream fileStream = File.Open (DataPath(),FileMode.Open);
+        using FileStream fileStream = File.Open (DataPath(),FileMode.Open);
         BinaryFormatter binaryFormatter = new BinaryFormatter ();
         gameData = (GameData)binaryFormatter.Deserialize (fileStream);
         fileStream.Close();
@@ -126,7 +126,7 @@ public class GameDataManager : MonoBehaviour {
     }
 
     public void LoadLocalMethod () {
-        FileStream fileStream = File.Open (DataPath(),FileMode.Open);
+        using FileStream fileStream = File.Open (DataPath(),FileMode.Open);
         BinaryFormatter binaryFormatter = new BinaryFormatter ();
         gameData = (GameData)binaryFormatter.Deserialize (fileStream);
         fileStream.Close();
@@ -153,7 +153,7 @@ public class GameDataManager : MonoBehaviour {
             GameData gameDataFromCloud = (GameData) binForm.Deserialize(memStream);
 
             if(gameDataFromCloud.currentDateTime < gameData.currentDateTime){
-                SetBinaryDataForCloud();
+                StartCoroutine (SetBinaryDataForCloud());
             }
             else if (gameDataFromCloud.currentDateTime > gameData.currentDateTime) {
                 gameData = gameDataFromCloud;

@@ -848,7 +848,7 @@ public class MenuManager : MonoBehaviour
     public void ShowTermsAndConditions()
     {
         // Opens without a connectivity check or click sound, unlike the privacy link below.
-        Application.OpenURL("www.games-studio.example");
+        Application.OpenURL("https://www.games-studio.example");
     }
 
     public void ShowPrivacyPolicies()

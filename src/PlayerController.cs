@@ -580,7 +580,7 @@ public class PlayerController : MonoBehaviour
                    (Vector2)(Vector3.up + Vector3.right).normalized,
                    (Vector2)(Vector3.up + Vector3.left).normalized,
                    (Vector2)(Vector3.down + Vector3.right).normalized,
-                   (Vector2)(Vector3.up + Vector3.left).normalized };
+                   (Vector2)(Vector3.down + Vector3.left).normalized };
 
         for (int i = 0; i < castDirection.Length; ++i)
         {

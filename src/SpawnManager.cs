@@ -84,10 +84,13 @@ public class SpawnManager : MonoBehaviour
     /// <summary>
     /// Builds the candidate levels around balanceFactor, leaving out values below 1. For state A
     /// with balanceFactor 1 the candidates are [1, 2]; for state B with balanceFactor 3 they are
-    /// [1, 2, 3, 4, 5].
+    /// [1, 2, 3, 4, 5], and with balanceFactor 1 only [1], since no lower level could balance the
+    /// kept highest ones.
     /// </summary>
     private IEnumerator GenerateTileSet(TileDifficulty tileSetUnit)
     {
+        // Each set starts empty, so no highest value of the set before is kept.
+        Array.Clear(sequence, 0, sequence.Length);
         List<int> probableNumbers = new List<int>();
         if (tileSetUnit.difficultyState == DifficultyStates.ONE_ABOVE_ONE_BELOW___A)
         {
@@ -111,17 +114,20 @@ public class SpawnManager : MonoBehaviour
             }
             
             probableNumbers.Add(tileSetUnit.balanceFactor);
-            probableNumbers.Add(tileSetUnit.balanceFactor + 1);
-            probableNumbers.Add(tileSetUnit.balanceFactor + 2);
+            if (tileSetUnit.balanceFactor - 1 > 0)
+            {
+                probableNumbers.Add(tileSetUnit.balanceFactor + 1);
+                probableNumbers.Add(tileSetUnit.balanceFactor + 2);
+            }
         }
-        // Writes the last, highest candidate into limitFrequency random slots. Only the slot used
-        // just before is avoided, so a slot can be written twice.
+        // Writes the last, highest candidate into up to limitFrequency random slots. A drawn slot
+        // that already holds it is skipped.
         int frequencyLimitCounter = (int)tileSetUnit.limitFrequency;
         int lastRandomNumber = 0;
         for (int i = 0; i < frequencyLimitCounter; i++)
         {
             int currentRandomNumber = UnityEngine.Random.Range(0, sequence.Length);
-            if (sequence[i] != probableNumbers[probableNumbers.Count - 1])
+            if (sequence[currentRandomNumber] != probableNumbers[probableNumbers.Count - 1])
             {
                 while (lastRandomNumber == currentRandomNumber)
                 {
@@ -191,7 +197,7 @@ public class SpawnManager : MonoBehaviour
 
     /// <summary>
     /// Places the tile for the current slot. After slot 15 it wraps to 0 and regenerates the
-    /// sequence from the next TileDifficulty; when the last entry is reached, currentSequenceIndex
+    /// sequence from the next TileDifficulty; after the last entry's set, currentSequenceIndex
     /// restarts at 0.
     /// </summary>
     public void SpawnPlatform_V2()
@@ -218,7 +224,6 @@ public class SpawnManager : MonoBehaviour
         }
         else
         {
-            currentSequenceIndex = 0;
             {
                 if (currentTileIndex != sequence.Length - 1)
                 {
@@ -230,6 +235,7 @@ public class SpawnManager : MonoBehaviour
                     currentTile = GetTileWithIndex(currentTile);
                     currentTileIndex = 0;
                     StartCoroutine(GenerateTileSet(spawnSequence.tileDifficulties[currentSequenceIndex]));
+                    currentSequenceIndex = 0;
                 }
             }
         }
@@ -257,16 +263,16 @@ public class SpawnManager : MonoBehaviour
         }
         //ABILITIES
         PlatformAssets platformAssets = platform.GetComponent<PlatformAssets>();
-        // The spawnable's enum value picks both the prefab and the placement list, and the i-th
-        // spawnable uses entry i of that list. Abilities [A, A] use placements[A][0] and
-        // placements[A][1], so each list needs more entries than that type's index.
+        // The spawnable's enum value picks both the prefab and the placement list, and the n-th
+        // spawnable of a type uses entry n of that list. Abilities [A, B, A] use placements[A][0],
+        // placements[B][0] and placements[A][1], so each list needs an entry per spawnable of its type.
         if (platformAssets.abilityPlacements.Count != 0)
         {
             int abilityPlacements = platforms.allPlatforms[currentTile].abilities.Count;
             for (int i = 0; i < abilityPlacements; i++)
             {
                 GameObject ability = Instantiate(spawnables.abilityObjects[platforms.allPlatforms[currentTile].abilities[i]]);
-                ability.transform.position = platformAssets.abilityPlacements[platforms.allPlatforms[currentTile].abilities[i]][i].gameObject.transform.position;
+                ability.transform.position = platformAssets.abilityPlacements[platforms.allPlatforms[currentTile].abilities[i]][platforms.allPlatforms[currentTile].abilities.Take(i).Count(s => s == platforms.allPlatforms[currentTile].abilities[i])].gameObject.transform.position;
             }
         }
         
@@ -277,7 +283,7 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < obstaclePlacements; i++)
             {
                 GameObject obstacle = Instantiate(spawnables.obstacleObjects[platforms.allPlatforms[currentTile].obstacles[i]]);
-                obstacle.transform.position = platformAssets.obstaclePlacements[platforms.allPlatforms[currentTile].obstacles[i]][i].gameObject.transform.position;
+                obstacle.transform.position = platformAssets.obstaclePlacements[platforms.allPlatforms[currentTile].obstacles[i]][platforms.allPlatforms[currentTile].obstacles.Take(i).Count(s => s == platforms.allPlatforms[currentTile].obstacles[i])].gameObject.transform.position;
             }
         }
 
@@ -288,7 +294,7 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < powerUpPlacements; i++)
             {
                 GameObject powerUp = Instantiate(spawnables.powerUpObjects[platforms.allPlatforms[currentTile].powerUps[i]]);
-                powerUp.transform.position = platformAssets.powerUpPlacements[platforms.allPlatforms[currentTile].powerUps[i]][i].gameObject.transform.position;
+                powerUp.transform.position = platformAssets.powerUpPlacements[platforms.allPlatforms[currentTile].powerUps[i]][platforms.allPlatforms[currentTile].powerUps.Take(i).Count(s => s == platforms.allPlatforms[currentTile].powerUps[i])].gameObject.transform.position;
             }
         }
 
@@ -299,7 +305,7 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < itemPlacements; i++)
             {
                 GameObject item = Instantiate(spawnables.itemObjects[platforms.allPlatforms[currentTile].items[i]]);
-                item.transform.position = platformAssets.itemPlacements[platforms.allPlatforms[currentTile].items[i]][i].gameObject.transform.position;
+                item.transform.position = platformAssets.itemPlacements[platforms.allPlatforms[currentTile].items[i]][platforms.allPlatforms[currentTile].items.Take(i).Count(s => s == platforms.allPlatforms[currentTile].items[i])].gameObject.transform.position;
             }
         }
     }
@@ -347,11 +353,11 @@ public class SpawnManager : MonoBehaviour
         if (tileSetUnit.difficultyState == DifficultyStates.ONE_ABOVE_ONE_BELOW___A)
         {
             probableNumbers.Add(tileSetUnit.balanceFactor);
-            probableNumbers.Add(tileSetUnit.balanceFactor + 1);
             
 
             if (tileSetUnit.balanceFactor - 1 > 0)
             {
+                probableNumbers.Add(tileSetUnit.balanceFactor + 1);
                 probableNumbers.Add(tileSetUnit.balanceFactor-1);
             }
         }
@@ -366,8 +372,11 @@ public class SpawnManager : MonoBehaviour
                 probableNumbers.Add(tileSetUnit.balanceFactor - 1);
             }
             probableNumbers.Add(tileSetUnit.balanceFactor);
-            probableNumbers.Add(tileSetUnit.balanceFactor + 1);
-            probableNumbers.Add(tileSetUnit.balanceFactor + 2);
+            if (tileSetUnit.balanceFactor - 1 > 0)
+            {
+                probableNumbers.Add(tileSetUnit.balanceFactor + 1);
+                probableNumbers.Add(tileSetUnit.balanceFactor + 2);
+            }
         }
         int frequencyLimitCounter = (int)tileSetUnit.limitFrequency;
         int lastRandomNumber = 0;
@@ -376,7 +385,7 @@ public class SpawnManager : MonoBehaviour
             int currentRandomNumber = UnityEngine.Random.Range(0, sequence.Length);
 
             Debug.LogError(lastRandomNumber + " " + currentRandomNumber);
-            if (sequence[i] != probableNumbers[probableNumbers.Count - 1])
+            if (sequence[currentRandomNumber] != probableNumbers[probableNumbers.Count - 1])
             {
                 while (lastRandomNumber == currentRandomNumber)
                 {

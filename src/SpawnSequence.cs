@@ -16,7 +16,7 @@ public class SpawnSequence : SerializedScriptableObject
 
 /// <summary>
 /// One tile set. balanceFactor is the exact mean each 16-slot sequence must reach, and
-/// limitFrequency, cast to int, is how many slots get the highest candidate.
+/// limitFrequency, cast to int, is how many slots at most get the highest candidate.
 /// </summary>
 [Serializable]
 public class TileDifficulty {

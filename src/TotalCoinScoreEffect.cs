@@ -8,6 +8,7 @@ public class TotalCoinScoreEffect : MonoBehaviour
     public Text totalCoinsView;
     public float totalTime = 0.4f;
     private float lastUpdate;
+    private float replayDelay;
     List<char> chars = new List<char>();
     private int index;
     private float timePerChar;
@@ -28,17 +29,19 @@ public class TotalCoinScoreEffect : MonoBehaviour
 
         // Spreads totalTime over the characters: 0.4 s over "1250" gives 0.1 s each.
         timePerChar = totalTime / chars.Count;
+        replayDelay = Random.Range(10, 15);
     }
     // Update is called once per frame
     void Update()
     {
-        // The int overload gives 10–14 seconds, redrawn every frame.
-        if(Time.time - lastUpdate >= Random.Range(10, 15) && !animationOngoing)
+        // The int overload gives 10–14 seconds, drawn again at each replay.
+        if(Time.time - lastUpdate >= replayDelay && !animationOngoing)
         {
             totalCoinsView.text = System.String.Empty;
             animationOngoing = true;
             StartCoroutine(AnimateNumbers());
             lastUpdate = Time.time;
+            replayDelay = Random.Range(10, 15);
         }
     }
 

@@ -30,6 +30,8 @@ public class AdsAndAnalyticsTests
         Assert.Contains("[phone] advert shown: AdMob interstitial", printed);
         Assert.Contains("[analytics] Placement_1_Opened", printed);
         Assert.Contains("[analytics] Placement_1_Closed", printed);
+        AgeAdsRecord(TimeSpan.FromMinutes(5));
+        Assert.Contains("[analytics] Placement_1_Opened", Reload(game));
         Assert.Contains("AdsManager Not Loaded", game.Launch());
 
         AgeAdsRecord(TimeSpan.FromHours(13));

@@ -135,5 +135,6 @@ public class GameOverTests
         Assert.DoesNotContain("PausePanel", game.Do("background", "foreground", "show"));
         GameDataManager.instance.gameData.currentGPGSStatus = GPGS_FaliedStatus.SUCCESSFUL_EARLIER;
         Assert.Contains("PausePanel", game.Do("background", "foreground", "show"));
+        Assert.Contains("[analytics] Placement_4_Opened", game.Do("click ResumeButton"));
     }
 }

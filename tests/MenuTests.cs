@@ -27,7 +27,7 @@ public class MenuTests
 
         Assert.Contains("HelpText", game.Do("click HelpButton", "show"));
         Assert.Contains("CreditsText", game.Do("click HelpCloseButton", "click CreditsButton", "show"));
-        Assert.Contains("[phone] opened www.games-studio.example", game.Do("click CreditsCloseButton", "click TermsButton"));
+        Assert.Contains("[phone] opened https://www.games-studio.example", game.Do("click CreditsCloseButton", "click TermsButton"));
         Assert.Contains("[phone] opened https://games-privacy.example/", game.Do("click PrivacyButton"));
         screen = game.Do("click SettingsCloseButton", "show");
         Assert.Contains("PlayButton", screen);

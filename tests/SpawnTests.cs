@@ -9,14 +9,25 @@ public class SpawnTests
 {
     private static GameObject[] Roots => Engine.Objects.Where(o => o.transform.parent == null).ToArray();
 
+    private static object Field(SpawnManager spawner, string name) => typeof(SpawnManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spawner);
+
     [Fact]
-    public void AGeneratedSequenceMeetsItsBalanceFactor()
+    public void EachSetOfSixteenTilesMeetsTheBalanceFactorOfTheNextEntryInTurn()
     {
         using Play game = new Play();
-        game.Do("wait 1");
         SpawnManager spawner = Object.FindObjectOfType<SpawnManager>();
-        int[] sequence = (int[])typeof(SpawnManager).GetField("sequence", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spawner);
-        Assert.Equal(Resources.Load<SpawnSequence>("Spawn Sequence").tileDifficulties[0].balanceFactor, sequence.Average());
+        var entries = ((SpawnSequence)Field(spawner, "spawnSequence")).tileDifficulties;
+        entries[0] = new TileDifficulty { balanceFactor = 1, difficultyState = DifficultyStates.TWO_ABOVE_TWO_BELOW___B, limitFrequency = DifficultyLimitFrequency.TWO };
+        entries[2] = new TileDifficulty { balanceFactor = 4, difficultyState = DifficultyStates.ONE_ABOVE_ONE_BELOW___A, limitFrequency = DifficultyLimitFrequency.ONE };
+        int[] sequence = (int[])Field(spawner, "sequence");
+        game.Do("wait 0.5");
+        Assert.Equal(1, sequence.Average());
+        foreach ((int tiles, int entry) in new[] { (16, 1), (32, 2), (48, 0) })
+        {
+            while (Roots.Count(o => o.GetComponent<PlatformAssets>() != null) < tiles) spawner.SpawnPlatform_V2();
+            game.Do("wait 0.5");
+            Assert.Equal(entries[entry].balanceFactor, sequence.Average());
+        }
     }
 
     [Fact]
@@ -41,7 +52,9 @@ public class SpawnTests
     public void ATilesSpawnablesStandAtTheMarkersOfThatCopy()
     {
         using Play game = new Play();
+        SpawnManager spawner = Object.FindObjectOfType<SpawnManager>();
         game.Do("wait 0.1");
+        for (int i = 0; i < 400 && !Roots.Any(o => o.name == AllTiles.COIN_SNOW_001.ToString()); i++) spawner.SpawnPlatform_V2();
         Spawnables prefabs = Resources.Load<Spawnables>("Spawnables");
         Tiles data = Resources.Load<Tiles>("Tiles");
         GameObject[] roots = Roots;
@@ -58,7 +71,7 @@ public class SpawnTests
             {
                 for (int i = 0; i < kinds.Count; i++)
                 {
-                    Transform marker = (Transform)((IList)placements[kinds[i]])[i];
+                    Transform marker = (Transform)((IList)placements[kinds[i]])[kinds.Cast<object>().Take(i).Count(k => k.Equals(kinds[i]))];
                     Assert.Same(tile.transform, marker.root);
                     string name = ((GameObject)spawnables[kinds[i]]).name;
                     Assert.Contains(roots, o => o.name == name && o.transform.position == marker.position);

@@ -1,7 +1,8 @@
 // Stand-in for the advert services: UnityEngine.Advertisements (Unity Ads) and GoogleMobileAds.Api
 // (AdMob). A load answers a frame later: OnAdLoaded when the phone is online, OnAdFailedToLoad when it
-// is offline; showing prints which advert the phone shows and raises opening, then closed. Unity Ads is
-// ready while the phone is online and reports a finished view.
+// is offline; showing prints which advert the phone shows and raises opening, then closed; a destroyed
+// interstitial neither loads nor shows. Unity Ads is ready while the phone is online and reports a
+// finished view.
 using System;
 using UnityEngine;
 
@@ -58,7 +59,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private readonly string adUnitId;
-        private bool loaded;
+        private bool loaded, destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -67,6 +68,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) => Engine.Later(() =>
         {
+            if (destroyed) return;
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
@@ -77,6 +79,12 @@ namespace GoogleMobileAds.Api
         });
 
         public bool IsLoaded() => loaded;
+
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
+        }
 
         public void Show()
         {
