@@ -272,7 +272,7 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < abilityPlacements; i++)
             {
                 GameObject ability = Instantiate(spawnables.abilityObjects[platforms.allPlatforms[currentTile].abilities[i]]);
-                ability.transform.position = platformAssets.abilityPlacements[platforms.allPlatforms[currentTile].abilities[i]][platforms.allPlatforms[currentTile].abilities.Take(i).Count(s => s == platforms.allPlatforms[currentTile].abilities[i])].gameObject.transform.position;
+                ability.transform.position = platformAssets.abilityPlacements[platforms.allPlatforms[currentTile].abilities[i]][IndexWithinType(platforms.allPlatforms[currentTile].abilities, i)].gameObject.transform.position;
             }
         }
         
@@ -283,7 +283,7 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < obstaclePlacements; i++)
             {
                 GameObject obstacle = Instantiate(spawnables.obstacleObjects[platforms.allPlatforms[currentTile].obstacles[i]]);
-                obstacle.transform.position = platformAssets.obstaclePlacements[platforms.allPlatforms[currentTile].obstacles[i]][platforms.allPlatforms[currentTile].obstacles.Take(i).Count(s => s == platforms.allPlatforms[currentTile].obstacles[i])].gameObject.transform.position;
+                obstacle.transform.position = platformAssets.obstaclePlacements[platforms.allPlatforms[currentTile].obstacles[i]][IndexWithinType(platforms.allPlatforms[currentTile].obstacles, i)].gameObject.transform.position;
             }
         }
 
@@ -294,7 +294,7 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < powerUpPlacements; i++)
             {
                 GameObject powerUp = Instantiate(spawnables.powerUpObjects[platforms.allPlatforms[currentTile].powerUps[i]]);
-                powerUp.transform.position = platformAssets.powerUpPlacements[platforms.allPlatforms[currentTile].powerUps[i]][platforms.allPlatforms[currentTile].powerUps.Take(i).Count(s => s == platforms.allPlatforms[currentTile].powerUps[i])].gameObject.transform.position;
+                powerUp.transform.position = platformAssets.powerUpPlacements[platforms.allPlatforms[currentTile].powerUps[i]][IndexWithinType(platforms.allPlatforms[currentTile].powerUps, i)].gameObject.transform.position;
             }
         }
 
@@ -305,9 +305,18 @@ public class SpawnManager : MonoBehaviour
             for (int i = 0; i < itemPlacements; i++)
             {
                 GameObject item = Instantiate(spawnables.itemObjects[platforms.allPlatforms[currentTile].items[i]]);
-                item.transform.position = platformAssets.itemPlacements[platforms.allPlatforms[currentTile].items[i]][platforms.allPlatforms[currentTile].items.Take(i).Count(s => s == platforms.allPlatforms[currentTile].items[i])].gameObject.transform.position;
+                item.transform.position = platformAssets.itemPlacements[platforms.allPlatforms[currentTile].items[i]][IndexWithinType(platforms.allPlatforms[currentTile].items, i)].gameObject.transform.position;
             }
         }
+    }
+
+    /// <summary>
+    /// How many spawnables of the same type come before entry i, which is its entry in that type's
+    /// placement list.
+    /// </summary>
+    private static int IndexWithinType<T>(List<T> spawnables, int i)
+    {
+        return spawnables.Take(i).Count(s => EqualityComparer<T>.Default.Equals(s, spawnables[i]));
     }
 
     /// <summary>
